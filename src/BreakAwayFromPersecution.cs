@@ -24,6 +24,7 @@ public class BreakAwayFromPersecution : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		UpdateTarget();
 
 		// Re-assigned every frame so the AI car keeps chasing target.
 		if(target) GetComponent<RCC_AICarController>().target = target;
