@@ -234,16 +234,16 @@ public class JobTests {
 		menu.userPanel = new GameObject("UserPanel");
 		menu.endPanel = new GameObject("EndPanel");
 		var player = Add<CharParameters>();
-		var offer = Add<SecondСhanceDeathController>();
+		var offer = Add<SecondChanceDeathController>();
 		offer.enable = true;
 		offer.countBonusAid = 2;
 		offer.countBonusEnergy = 3;
-		offer.questing = Window(out SecondСhanceDeathWindow _);
+		offer.questing = Window(out SecondChanceDeathWindow _);
 		offer.success = Window(out TapContinueWindow _);
 		Frames(1);
 
-		SecondСhanceDeathController.OpenWindow();
-		var window = SecondСhanceDeathWindow.Instance;
+		SecondChanceDeathController.OpenWindow();
+		var window = SecondChanceDeathWindow.Instance;
 		Assert.Equal("2", window.countAid.text);
 		Assert.Equal(0, Time.timeScale);
 		Frames(2);
@@ -255,8 +255,8 @@ public class JobTests {
 		Assert.True(!window && Time.timeScale == 1);
 
 		menu.endPanel.SetActive(false);
-		SecondСhanceDeathController.OpenWindow();
-		window = SecondСhanceDeathWindow.Instance;
+		SecondChanceDeathController.OpenWindow();
+		window = SecondChanceDeathWindow.Instance;
 		Frames(166);
 		Assert.True(window && !menu.endPanel.activeSelf);
 		Frames(1);
@@ -264,7 +264,7 @@ public class JobTests {
 
 		menu.endPanel.SetActive(false);
 		offer.enable = false;
-		SecondСhanceDeathController.OpenWindow();
+		SecondChanceDeathController.OpenWindow();
 		Assert.True(menu.endPanel.activeSelf);
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SecondСhanceDeathController : MonoBehaviour {
+public class SecondChanceDeathController : MonoBehaviour {
 
     public bool enable;
     public int countBonusAid;
@@ -10,7 +10,7 @@ public class SecondСhanceDeathController : MonoBehaviour {
     TimeSpan currentTime;
     public int maxTime = 5;
     bool proccess;
-    public static SecondСhanceDeathController Instance;
+    public static SecondChanceDeathController Instance;
 
     public GameObject questing;
     public GameObject success;
@@ -28,16 +28,16 @@ public class SecondСhanceDeathController : MonoBehaviour {
         currentTime = new TimeSpan(0, 0, maxTime);
         proccess = true;
         isClick = false;
-        // Must come first: the window's Awake sets SecondСhanceDeathWindow.Instance, which the
+        // Must come first: the window's Awake sets SecondChanceDeathWindow.Instance, which the
         // next lines use.
         Instantiate(questing);
-        SecondСhanceDeathWindow.Instance.countAid.text = countBonusAid.ToString();
-        SecondСhanceDeathWindow.Instance.countEnergy.text = countBonusEnergy.ToString();
-        SecondСhanceDeathWindow.Instance.SuccessClick += () => {
+        SecondChanceDeathWindow.Instance.countAid.text = countBonusAid.ToString();
+        SecondChanceDeathWindow.Instance.countEnergy.text = countBonusEnergy.ToString();
+        SecondChanceDeathWindow.Instance.SuccessClick += () => {
             // Stops Update from expiring the offer once the reward was granted.
             isClick = true;
             restorePlayer();
-            SecondСhanceDeathWindow.Instance.Close();
+            SecondChanceDeathWindow.Instance.Close();
             CharParameters.inst.InventarAids += 1;
             CharParameters.inst.InventarEnergetics += 1;
             Instantiate(success);
@@ -75,12 +75,12 @@ public class SecondСhanceDeathController : MonoBehaviour {
             if (currentTime.TotalMilliseconds < 30) {
                 proccess = false;
                 currentTime = new TimeSpan(0, 0, 0);
-                SecondСhanceDeathWindow.Instance.Close();
+                SecondChanceDeathWindow.Instance.Close();
                 FailedTap();
             }
-            SecondСhanceDeathWindow.Instance.timeLost.text = currentTime.Seconds.ToString("00") + ":" + currentTime.Milliseconds.ToString("000");
+            SecondChanceDeathWindow.Instance.timeLost.text = currentTime.Seconds.ToString("00") + ":" + currentTime.Milliseconds.ToString("000");
             // Fraction of time left, e.g. 2.5 s of 5 gives 0.5.
-            SecondСhanceDeathWindow.Instance.slider.value = ((float)currentTime.TotalSeconds / (float)maxTime);
+            SecondChanceDeathWindow.Instance.slider.value = ((float)currentTime.TotalSeconds / (float)maxTime);
             currentTime = currentTime - new TimeSpan(0, 0, 0, 0, 30);
         }
     }

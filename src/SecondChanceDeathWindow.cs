@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class SecondСhanceDeathWindow : MonoBehaviour {
-    public static SecondСhanceDeathWindow Instance;
+public class SecondChanceDeathWindow : MonoBehaviour {
+    public static SecondChanceDeathWindow Instance;
 
     public Text timeLost;
     public Slider slider;
