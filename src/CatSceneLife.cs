@@ -60,16 +60,14 @@ public class CatSceneLife : MonoBehaviour {
 
 		// Children marked DontDestroyCatSceneObject are unparented first so destroying this object
 		// does not take them with it.
-		var gpl = GetComponentsInChildren<DontDestroyCatSceneObject>();
-
-		foreach(DontDestroyCatSceneObject g in gpl){
+		foreach(DontDestroyCatSceneObject g in GetComponentsInChildren<DontDestroyCatSceneObject>()){
 			g.transform.SetParent(null);
 		}
 
-		Destroy((GameObject)gameObject);
+		Destroy(gameObject);
 		
 		if(curUi){
-			Destroy((GameObject)curUi);
+			Destroy(curUi);
 		}
 	}
 

@@ -42,8 +42,7 @@ public class CinimaTrigger : MonoBehaviour {
 				if(!m_UICinimaMessage){
 					// goName must name a prefab under a Resources folder that has a
 					// UICinimaMessage component.
-					Object goRes3 = Resources.Load(goName);
-					m_UICinimaMessage = (Instantiate(goRes3) as GameObject).GetComponent<UICinimaMessage>();
+					m_UICinimaMessage = (Instantiate(Resources.Load(goName)) as GameObject).GetComponent<UICinimaMessage>();
 					m_UICinimaMessage.gameObject.SetActive(true);
 					m_UICinimaMessage.OnViewCinima.AddListener(OnShowCinimaFromMessage);
 				} 

@@ -34,8 +34,7 @@ public class ComixScript : MonoBehaviour {
 	}
 
 	void SaveComix(){
-		int r = comixShown ? 1 : 0;
-		PlayerPrefs.SetInt("ComisShown", r);
+		PlayerPrefs.SetInt("ComisShown", comixShown ? 1 : 0);
 	}
 
 	void LoadComix(){

@@ -80,7 +80,7 @@ public class SecondChanceDeathController : MonoBehaviour {
             }
             SecondChanceDeathWindow.Instance.timeLost.text = currentTime.Seconds.ToString("00") + ":" + currentTime.Milliseconds.ToString("000");
             // Fraction of time left, e.g. 2.5 s of 5 gives 0.5.
-            SecondChanceDeathWindow.Instance.slider.value = ((float)currentTime.TotalSeconds / (float)maxTime);
+            SecondChanceDeathWindow.Instance.slider.value = ((float)currentTime.TotalSeconds / maxTime);
             currentTime = currentTime - new TimeSpan(0, 0, 0, 0, 30);
         }
     }
