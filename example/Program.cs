@@ -1,4 +1,4 @@
-// The start: does the engine's part for the game's opening scene (builds it in code, runs frames and clicks)
+// Does the engine's part for the game's opening scene (builds it in code, runs frames and clicks)
 // on the stand-in engine in stubs/.
 using UnityEngine;
 using UnityEngine.UI;

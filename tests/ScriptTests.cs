@@ -6,9 +6,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test builds its scene in code and runs frames on the stand-in engine.
-public class JobTests {
+public class ScriptTests {
 
-	public JobTests () {
+	public ScriptTests () {
 		Engine.Clear();
 		PlayerPrefs.DeleteAll();
 	}
